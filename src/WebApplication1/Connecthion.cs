@@ -1,0 +1,14 @@
+using Microsoft.Data.SqlClient;
+
+namespace WebApplication1
+{
+    public class Connecthion
+    {
+        /// <summary>
+        /// One connection instance is shared by every caller; each query opens it and then closes
+        /// it again.
+        /// </summary>
+        public static SqlConnection SqlConnection = new SqlConnection("Data Source=db.example;Initial Catalog=AAAnobldemo;User ID=<user>;Password=<password>;Connect Timeout=30;Encrypt=False;Trust Server Certificate=False;Application Intent=ReadWrite;Multi Subnet Failover=False");
+
+    }
+}
