@@ -1,3 +1,4 @@
+using System;
 using Microsoft.Data.SqlClient;
 
 namespace WebApplication1
@@ -8,7 +9,7 @@ namespace WebApplication1
         /// One connection instance is shared by every caller; each query opens it and then closes
         /// it again.
         /// </summary>
-        public static SqlConnection SqlConnection = new SqlConnection("Data Source=db.example;Initial Catalog=AAAnobldemo;User ID=<user>;Password=<password>;Connect Timeout=30;Encrypt=False;Trust Server Certificate=False;Application Intent=ReadWrite;Multi Subnet Failover=False");
+        public static SqlConnection SqlConnection = new SqlConnection(Environment.GetEnvironmentVariable("ConnectionString") ?? "Data Source=db.example;Initial Catalog=AAAnobldemo;User ID=<user>;Password=<password>;Connect Timeout=30;Encrypt=False;Trust Server Certificate=False;Application Intent=ReadWrite;Multi Subnet Failover=False");
 
     }
 }

@@ -1,0 +1,2 @@
+insert into Region values ('South'), ('North');
+insert into RecipientMessage values ('Thanks'), ('Congratulations');
