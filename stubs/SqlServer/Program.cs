@@ -1,6 +1,5 @@
-// Stand-in for SQL Server, for running and testing the site here: it speaks as much TDS 7.4 as
-// Microsoft.Data.SqlClient needs with Encrypt=False, on 127.0.0.1:1433, accepts any login, and
-// runs each batch on one in-memory SQLite database, after the .sql files named as arguments.
+// Stand-in for SQL Server: enough TDS 7.4 for Microsoft.Data.SqlClient (Encrypt=False) on 127.0.0.1:1433,
+// any login; runs the .sql files named as arguments, then each batch, on one in-memory SQLite database.
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -13,8 +12,8 @@ var listener = new TcpListener(IPAddress.Loopback, 1433);
 listener.Start();
 while (true)
 {
-    var client = listener.AcceptTcpClient();
-    _ = Task.Run(() => Serve(client.GetStream()));
+    var stream = listener.AcceptTcpClient().GetStream();
+    _ = Task.Run(() => Serve(stream));
 }
 
 void Serve(NetworkStream stream)
@@ -28,7 +27,7 @@ void Serve(NetworkStream stream)
         var reply = head[0] switch
         {
             0x12 => [0, 0, 11, 0, 6, 1, 0, 17, 0, 1, 0xFF, 16, 0, 0, 0, 0, 0, 2],
-            0x10 => [0xAD, 10, 0, 1, 0x74, 0, 0, 4, 0, 0, 0, 0, 0, .. Done(new MemoryStream(), 0)],
+            0x10 => [0xAD, 10, 0, 1, 0x74, 0, 0, 4, 0, 0, 0, 0, 0, .. Done(0)],
             _ => Batch(Encoding.Unicode.GetString(body[BitConverter.ToInt32(body)..])),
         };
         for (var i = 0; i < reply.Length; i += 4088)
@@ -45,9 +44,9 @@ byte[] Batch(string sql)
     lock (db)
     {
         using var reader = new SqliteCommand(sql, db).ExecuteReader();
+        if (reader.FieldCount == 0) return Done(reader.RecordsAffected);
         var output = new MemoryStream();
         var writer = new BinaryWriter(output);
-        if (reader.FieldCount == 0) return Done(output, reader.RecordsAffected);
         writer.Write((byte)0x81);
         writer.Write((short)reader.FieldCount);
         for (var i = 0; i < reader.FieldCount; i++)
@@ -66,13 +65,8 @@ byte[] Batch(string sql)
                 writer.Write(text ?? []);
             }
         }
-        return Done(output, rows);
+        return [.. output.ToArray(), .. Done(rows)];
     }
 }
 
-byte[] Done(MemoryStream output, long rows)
-{
-    output.Write([0xFD, 0x10, 0, 0, 0]);
-    output.Write(BitConverter.GetBytes(rows));
-    return output.ToArray();
-}
+byte[] Done(long rows) => [0xFD, 0x10, 0, 0, 0, .. BitConverter.GetBytes(rows)];
