@@ -26,6 +26,7 @@ internal class Program
         app.UseRouting();
         app.UseAuthorization();
         app.MapRazorPages();
+        app.MapDefaultControllerRoute();
         app.MapBlazorHub();
         app.Run();
     }

@@ -7,7 +7,7 @@ using Microsoft.AspNetCore.Mvc.RazorPages;
 using Microsoft.AspNetCore.Mvc;
 namespace WebApplication1
 {
-    public class GetListInfo
+    public class GetListInfo : Controller
     {
         /// <summary>
         /// Returns every NameRegion value in table order, or an empty list when the table has no

@@ -1,5 +1,6 @@
 using System.Reflection;
 using Microsoft.AspNetCore.Mvc.Testing;
+using Microsoft.Data.SqlClient;
 using Xunit;
 
 namespace WebApplication1.Tests;
@@ -8,15 +9,35 @@ public class SiteTests
 {
     static SiteTests()
     {
-        var folder = AppContext.BaseDirectory + "../../../";
         Environment.SetEnvironmentVariable("ConnectionString", "Data Source=localhost;Encrypt=False");
-        new Thread(() => Assembly.Load("SqlServer").EntryPoint!.Invoke(null, [new[] { folder + "../../db/schema.sql", folder + "rows.sql" }])) { IsBackground = true }.Start();
+        new Thread(() => Assembly.Load("SqlServer").EntryPoint!.Invoke(null, [new[] { "../../../../../db/schema.sql", "../../../rows.sql" }])) { IsBackground = true }.Start();
+    }
+
+    readonly WebApplicationFactory<GetListInfo> site = new();
+
+    [Fact]
+    public async Task PageListsBothTablesInOrder()
+    {
+        Assert.Matches("South.*North.*\n.*Hi.*Bye", await site.CreateClient().GetStringAsync("/"));
     }
 
     [Fact]
-    public void ReadsTheTablesInOrder()
+    public async Task PostRunsMyAction()
     {
-        Assert.Equal(["South", "North"], GetListInfo.GetRegion());
-        Assert.Equal(["Thanks", "Congratulations"], GetListInfo.GetReciplentMessage());
+        var console = new StringWriter();
+        Console.SetOut(console);
+        await site.CreateClient().PostAsync("/GetListInfo/MyAction", new FormUrlEncodedContent([new("action", "Hi")]));
+        Assert.Matches(@"\p{IsCyrillic}", console.ToString());
+    }
+
+    [Fact]
+    public async Task FailingRequestShowsErrorPageOutsideDevelopment()
+    {
+        using var db = new SqlConnection(Environment.GetEnvironmentVariable("ConnectionString"));
+        db.Open();
+        new SqlCommand("alter table Region rename to Gone", db).ExecuteNonQuery();
+        var response = await site.WithWebHostBuilder(host => host.UseSetting("environment", "Production")).CreateClient().GetAsync("/");
+        new SqlCommand("alter table Gone rename to Region", db).ExecuteNonQuery();
+        Assert.Contains("An error occurred", await response.Content.ReadAsStringAsync());
     }
 }

@@ -1,2 +1,2 @@
 insert into Region values ('South'), ('North');
-insert into RecipientMessage values ('Thanks'), ('Congratulations');
+insert into RecipientMessage values ('Hi'), ('Bye');
