@@ -13,17 +13,17 @@ listener.Start();
 while (true)
 {
     var stream = listener.AcceptTcpClient().GetStream();
-    _ = Task.Run(() => Serve(stream));
+    _ = Serve(stream);
 }
 
-void Serve(NetworkStream stream)
+async Task Serve(NetworkStream stream)
 {
     using var _ = stream;
     var head = new byte[8];
-    while (stream.ReadAtLeast(head, 8, false) == 8)
+    while (await stream.ReadAtLeastAsync(head, 8, false) == 8)
     {
         var body = new byte[(head[2] << 8 | head[3]) - 8];
-        stream.ReadExactly(body);
+        await stream.ReadExactlyAsync(body);
         var reply = head[0] switch
         {
             0x12 => [0, 0, 11, 0, 6, 1, 0, 17, 0, 1, 0xFF, 16, 0, 0, 0, 0, 0, 2],

@@ -16,9 +16,10 @@ public class SiteTests
     readonly WebApplicationFactory<GetListInfo> site = new();
 
     [Fact]
-    public async Task PageListsBothTablesInOrder()
+    public async Task PageListsBothTablesInOrderToConcurrentRequests()
     {
-        Assert.Matches("South.*North.*\n.*Hi.*Bye", await site.CreateClient().GetStringAsync("/"));
+        var client = site.CreateClient();
+        await Task.WhenAll(Enumerable.Range(0, 8).Select(async _ => Assert.Matches("South.*North.*\n.*Hi.*Bye", await client.GetStringAsync("/"))));
     }
 
     [Fact]
