@@ -10,11 +10,7 @@ db.Open();
 foreach (var file in args) Batch(File.ReadAllText(file));
 var listener = new TcpListener(IPAddress.Loopback, 1433);
 listener.Start();
-while (true)
-{
-    var stream = listener.AcceptTcpClient().GetStream();
-    _ = Serve(stream);
-}
+while (true) _ = Serve(listener.AcceptTcpClient().GetStream());
 
 async Task Serve(NetworkStream stream)
 {
