@@ -1,2 +1,2 @@
-create table Region (NameRegion nvarchar(100) not null);
-create table RecipientMessage (RecipientMessage nvarchar(100) not null);
+create table Region (NameRegion nvarchar(100));
+create table RecipientMessage (RecipientMessage nvarchar(100));

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
 using Microsoft.Data.SqlClient;
 using System.Linq;
 using System.Text;
@@ -18,7 +19,7 @@ namespace WebApplication1
             Connecthion.SqlConnection.Open();
             var cm = new SqlCommand("select NameRegion from Region",Connecthion.SqlConnection);
             List<string> list = new List<string>();
-            var reader=cm.ExecuteReader();
+            using var reader=cm.ExecuteReader(CommandBehavior.CloseConnection);
             while(reader.Read())
             {
                 // Reads the first column as a string, so a NULL value there throws.
@@ -37,7 +38,7 @@ namespace WebApplication1
             Connecthion.SqlConnection.Open();
             var cm = new SqlCommand("select RecipientMessage from RecipientMessage", Connecthion.SqlConnection);
             List<string> list = new List<string>();
-            var reader = cm.ExecuteReader();
+            using var reader = cm.ExecuteReader(CommandBehavior.CloseConnection);
             while (reader.Read())
             {
                 list.Add(reader.GetString(0));
